@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Diagnostics;
+using System.IO;
+
+namespace RalriRel
+{
+    class Program
+    {
+        static int Main(string[] args)
+        {
+
+            // Stays -1 unless a result line is parsed.
+            int update_result = -1;
+            string current_path = Directory.GetCurrentDirectory();          //get file path
+
+            string line;
+            string[] str = {
+                                 @"/VID_0BDA /PID_4042 -USB -f:0x190F_ALC4042_Zalmero_BRIVERIA_Docking.rfw",     //for DP/Type-C MST module
+                                 @"/VID_0B05 /PID_190F -Ver",   //docking
+                                 @"/VID_0B05 /PID_190F -USB -f:0x190F_ALC4042_Zalmero_BRIVERIA_Docking.rfw"      //docking
+                            };
+            string currentFilePath = "FWUpdate_190F.log";
+
+            // Deletes any earlier log so that only this run's result is read.
+            if (File.Exists(currentFilePath))
+            {
+                File.Delete(currentFilePath);
+            }
+            
+            using (Process process = new Process())
+            {
+                process.StartInfo = new ProcessStartInfo
+                {
+                    FileName = "FWupdate.exe",
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    CreateNoWindow = true
+                };
+
+                // Runs in fixed order: MST module, docking version read, docking update, each
+                // waiting for exit before the next.
+                for (int i = 0; i < str.Length; i++)
+                {
+                    process.StartInfo.Arguments = str[i];
+                    process.Start();
+                    process.WaitForExit();
+                }
+            }
+
+            var filepath1 = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);     //get current file path
+            // The log is looked for beside the executable, while the delete above uses the working
+            // directory; if no log exists, -1 is returned.
+            if (File.Exists(filepath1 + "\\" + currentFilePath))
+            {
+                using (StreamReader sr = File.OpenText(filepath1 + "\\" + currentFilePath))     //read log
+                {
+                    while ((line = sr.ReadLine()) != null)
+                    {
+                        if (line.Contains("USB update"))
+                        {
+                            // Takes everything after the first 12 characters of the last "USB
+                            // update" line as the integer result; a later matching line overwrites
+                            // an earlier one.
+                            update_result = Int32.Parse(line.Substring(12));
+                        }
+                    }
+                }
+            }
+
+            return update_result;
+        }
+    }
+}
