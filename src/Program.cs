@@ -21,11 +21,12 @@ namespace RalriRel
                                  @"/VID_0B05 /PID_190F -USB -f:0x190F_ALC4042_Zalmero_BRIVERIA_Docking.rfw"      //docking
                             };
             string currentFilePath = "FWUpdate_190F.log";
+            var filepath1 = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);     //get current file path
 
             // Deletes any earlier log so that only this run's result is read.
-            if (File.Exists(currentFilePath))
+            if (File.Exists(filepath1 + "\\" + currentFilePath))
             {
-                File.Delete(currentFilePath);
+                File.Delete(filepath1 + "\\" + currentFilePath);
             }
             
             using (Process process = new Process())
@@ -44,13 +45,13 @@ namespace RalriRel
                 {
                     process.StartInfo.Arguments = str[i];
                     process.Start();
+                    process.StandardOutput.ReadToEnd();
                     process.WaitForExit();
                 }
             }
 
-            var filepath1 = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);     //get current file path
-            // The log is looked for beside the executable, while the delete above uses the working
-            // directory; if no log exists, -1 is returned.
+            // The log is looked for beside the executable, where the delete above removed any earlier
+            // one; if no log exists, -1 is returned.
             if (File.Exists(filepath1 + "\\" + currentFilePath))
             {
                 using (StreamReader sr = File.OpenText(filepath1 + "\\" + currentFilePath))     //read log
