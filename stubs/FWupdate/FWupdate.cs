@@ -22,9 +22,10 @@ namespace FWupdate
 
             // The update succeeds when the firmware file exists and is not empty, else it fails with 2.
             string firmware = args.First(a => a.StartsWith("-f:")).Substring(3);
-            int update_result = File.Exists(firmware) && new FileInfo(firmware).Length > 0 ? 0 : 2;
+            long length = File.Exists(firmware) ? new FileInfo(firmware).Length : 0;
+            int update_result = length > 0 ? 0 : 2;
             // Reports its progress on the console, one line for each 256 bytes of firmware written.
-            for (long done = 0; update_result == 0 && done < new FileInfo(firmware).Length; done += 256)
+            for (long done = 0; done < length; done += 256)
                 Console.WriteLine("Written " + done + " bytes of " + firmware);
             File.AppendAllText(logFilePath, "USB update: " + update_result + Environment.NewLine);
             return update_result;
