@@ -15,18 +15,18 @@ namespace RalriRel
             string current_path = Directory.GetCurrentDirectory();          //get file path
 
             string line;
-            string[] str = {
+            string[] toolArguments = {
                                  @"/VID_0BDA /PID_4042 -USB -f:0x190F_ALC4042_Zalmero_BRIVERIA_Docking.rfw",     //for DP/Type-C MST module
                                  @"/VID_0B05 /PID_190F -Ver",   //docking
                                  @"/VID_0B05 /PID_190F -USB -f:0x190F_ALC4042_Zalmero_BRIVERIA_Docking.rfw"      //docking
                             };
-            string currentFilePath = "FWUpdate_190F.log";
-            var filepath1 = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);     //get current file path
+            string logFileName = "FWUpdate_190F.log";
+            var exeDirectory = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);     //directory of this executable
 
             // Deletes any earlier log so that only this run's result is read.
-            if (File.Exists(filepath1 + "\\" + currentFilePath))
+            if (File.Exists(exeDirectory + "\\" + logFileName))
             {
-                File.Delete(filepath1 + "\\" + currentFilePath);
+                File.Delete(exeDirectory + "\\" + logFileName);
             }
             
             using (Process process = new Process())
@@ -41,9 +41,9 @@ namespace RalriRel
 
                 // Runs in fixed order: MST module, docking version read, docking update, each
                 // waiting for exit before the next.
-                for (int i = 0; i < str.Length; i++)
+                for (int i = 0; i < toolArguments.Length; i++)
                 {
-                    process.StartInfo.Arguments = str[i];
+                    process.StartInfo.Arguments = toolArguments[i];
                     process.Start();
                     process.StandardOutput.ReadToEnd();
                     process.WaitForExit();
@@ -52,9 +52,9 @@ namespace RalriRel
 
             // The log is looked for beside the executable, where the delete above removed any earlier
             // one; if no log exists, -1 is returned.
-            if (File.Exists(filepath1 + "\\" + currentFilePath))
+            if (File.Exists(exeDirectory + "\\" + logFileName))
             {
-                using (StreamReader sr = File.OpenText(filepath1 + "\\" + currentFilePath))     //read log
+                using (StreamReader sr = File.OpenText(exeDirectory + "\\" + logFileName))     //read log
                 {
                     while ((line = sr.ReadLine()) != null)
                     {
