@@ -12,7 +12,6 @@ namespace RalriRel
 
             // Stays -1 unless a result line is parsed.
             int update_result = -1;
-            string current_path = Directory.GetCurrentDirectory();          //get file path
 
             string line;
             string[] toolArguments = {
